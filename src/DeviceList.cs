@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Intel.Tools.DeviceManager
+{
+	/// <summary>
+	/// The devices an INF models line is matched against.
+	/// </summary>
+	public class DeviceList : List<Device>
+	{
+	}
+}
