@@ -143,7 +143,7 @@ namespace Intel.Tools.DeviceManager
   internal struct OBO_TOKEN
   {
     [MarshalAs(UnmanagedType.I4)]
-    OBO_TOKEN_TYPE Type;
+    internal OBO_TOKEN_TYPE Type;
     [MarshalAs(UnmanagedType.IUnknown)]
     object pncc;
     [MarshalAs(UnmanagedType.LPWStr)]
@@ -160,7 +160,7 @@ namespace Intel.Tools.DeviceManager
   /// Methods must stay in this order: calls on an IUnknown-based COM interface go by vtable slot,
   /// so reordering or inserting a member shifts every later call.
   /// </summary>
-  [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  [ComImport, ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [Guid("C0E8AE9F-306E-11D1-AACF-00805FC1270E")]
   internal interface INetCfgLock
   {

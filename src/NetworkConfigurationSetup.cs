@@ -90,7 +90,7 @@ namespace Intel.Tools.DeviceManager
             rebootRequired = networkSetup.RebootRequired;
         }
 
-        private static void GetNetConfiguration()
+        private static INetCfg GetNetConfiguration()
         {
             // https://msdn.microsoft.com/en-us/library/cc705467.aspx
             // Getting the INetCfg Interface
@@ -113,6 +113,7 @@ namespace Intel.Tools.DeviceManager
 
             netCfgLock = (INetCfgLock)netCfg;
             retValue = netCfgLock.AcquireWriteLock(15000, "NetCfg", null);
+            return netCfg;
         }
         
         private static INetCfg CoCreateInstance()

@@ -45,7 +45,7 @@ namespace Intel.Tools.DeviceManager {
 		internal static extern bool SetupGetStringField(ref INFCONTEXT Context, int FieldIndex, StringBuilder ReturnBuffer, int ReturnBufferSize, out int RequiredSize);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		internal static extern bool SetupCopyOEMInf(string SourceInfFileName, string OEMSourceMediaLocation, OemSourceMediaType OEMSourceMediaType, OemCopyStyle CopyStyle, out string DestinationInfFileName, int DestinationInfFileNameSize, out int RequiredSize, out string DestinationInfFileNameComponent);
+		internal static extern bool SetupCopyOEMInf(string SourceInfFileName, string OEMSourceMediaLocation, OemSourceMediaType OEMSourceMediaType, OemCopyStyle CopyStyle, StringBuilder DestinationInfFileName, int DestinationInfFileNameSize, out int RequiredSize, IntPtr DestinationInfFileNameComponent);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		internal static extern void InstallHinfSection(IntPtr hwnd, IntPtr ModuleHandle, [MarshalAs(UnmanagedType.LPTStr)] string CmdLineBuffer, int nCmdShow);

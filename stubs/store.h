@@ -19,7 +19,7 @@
 #define ERROR_INSUFFICIENT_BUFFER 122
 
 /* Writes <store>/<name> into path and creates the folders above it. */
-static void store_path(char *path, size_t size, const char *name)
+static inline void store_path(char *path, size_t size, const char *name)
 {
 	const char *store = getenv("STUB_DRIVER_STORE");
 	char *slash;
@@ -33,14 +33,14 @@ static void store_path(char *path, size_t size, const char *name)
 }
 
 /* The file name part of a path. */
-static const char *file_name(const char *path)
+static inline const char *file_name(const char *path)
 {
 	const char *slash = strrchr(path, '/');
 	return slash ? slash + 1 : path;
 }
 
 /* Copies a file; gives a Win32 error code. */
-static int copy_file(const char *from, const char *to)
+static inline int copy_file(const char *from, const char *to)
 {
 	char buffer[8192];
 	size_t count;
