@@ -33,7 +33,9 @@ namespace Intel.Tools.DeviceManager
                     if (!Win32Interop.SetupCopyOEMInf(setup.Driver.InfFile, null, OemSourceMediaType.Path, 0,
                         destination, destination.Capacity, out requiredSize, IntPtr.Zero))
                     {
-                        CheckReturnCode(Marshal.GetHRForLastWin32Error(), "Failed to copy " + setup.Driver.InfFile + " into the system.");
+                        int error = Marshal.GetLastWin32Error();
+                        Log.WriteLine("SetupCopyOEMInf return code: {0}", Win32Error.GetFormattedMessage(error));
+                        throw new DriverInstallationException(error, "Failed to copy " + setup.Driver.InfFile + " into the system.");
                     }
                     Log.WriteLine("INF file copied to " + destination);
 

@@ -13,6 +13,7 @@
 #include <stddef.h>
 #include <stdint.h>
 #include <strings.h>
+#include "setupapi.h"
 #include "store.h"
 
 #if defined(__x86_64__)
@@ -33,20 +34,6 @@ typedef struct {
 	uint16_t Data2, Data3;
 	uint8_t Data4[8];
 } GUID;
-
-typedef struct {
-	void *Inf;
-	void *CurrentInf;
-	unsigned int Section;
-	unsigned int Line;
-} INFCONTEXT;
-
-/* From the setupapi stand-in. */
-void *SetupOpenInfFile(const char *fileName, const char *infClass, int infStyle, unsigned int *errorLine);
-void SetupCloseInfFile(void *inf);
-int SetupFindFirstLine(void *inf, const char *section, const char *key, INFCONTEXT *context);
-int SetupFindNextLine(const INFCONTEXT *contextIn, INFCONTEXT *contextOut);
-int SetupGetStringField(const INFCONTEXT *context, int index, char *buffer, int size, int *requiredSize);
 
 #define S_OK 0
 #define NETCFG_S_REBOOT 0x0004A020
@@ -248,7 +235,7 @@ static int inf_lists(const char *path, const char *classGuid, const char *compon
 	INFCONTEXT context, manufacturer, line;
 	void *inf = SetupOpenInfFile(path, NULL, 2, &errorLine);
 
-	if (inf == (void *)-1)
+	if (inf == INVALID_HANDLE_VALUE)
 		return 0;
 	if (SetupFindFirstLine(inf, "Version", "ClassGUID", &context) && field_is(&context, 1, classGuid)
 		&& SetupFindFirstLine(inf, "Manufacturer", NULL, &manufacturer)) {

@@ -7,12 +7,12 @@
 #include <ctype.h>
 #include <strings.h>
 #include <unistd.h>
+#include "setupapi.h"
 #include "store.h"
 
 #define ERROR_SECTION_NOT_FOUND 0xE0000101
 
 #define ERROR_LINE_NOT_FOUND 0xE0000102
-#define INVALID_HANDLE_VALUE ((void *)-1)
 
 /* An INF file read into memory: sections of lines, each line an optional key and its fields. */
 struct inf_line {
@@ -31,13 +31,6 @@ struct inf_file {
 	int count;
 	struct inf_section *sections;
 };
-
-typedef struct {
-	void *Inf;
-	void *CurrentInf;
-	unsigned int Section;
-	unsigned int Line;
-} INFCONTEXT;
 
 /* One field being read: whitespace outside quotes is trimmed from both ends. */
 struct field {

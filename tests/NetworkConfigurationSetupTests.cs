@@ -45,6 +45,14 @@ namespace Intel.Tools.DeviceManager.Tests
 		}
 
 		[Fact]
+		public void AMissingInfRaisesFileNotFound()
+		{
+			var ex = Assert.Throws<Exception>(() => new NetworkConfigurationSetup(Path.Combine(Folder, "missing.inf")).Install());
+
+			Assert.Equal(2, Assert.IsType<DriverInstallationException>(ex.InnerException).ErrorCode);
+		}
+
+		[Fact]
 		public void TheStaticInstallFillsRebootRequired()
 		{
 			string inf = WriteInf("filter.inf", FilterInf);
