@@ -41,6 +41,7 @@ typedef struct {
 #define E_NOINTERFACE ((HRESULT)0x80004002)
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define HRESULT_FILE_NOT_FOUND ((HRESULT)0x80070002)
+#define HRESULT_ACCESS_DENIED ((HRESULT)0x80070005)
 #define REGDB_E_CLASSNOTREG ((HRESULT)0x80040154)
 #define NETCFG_E_NOT_INITIALIZED ((HRESULT)0x8004A021)
 #define NETCFG_E_NO_WRITE_LOCK ((HRESULT)0x8004A024)
@@ -162,6 +163,11 @@ static HRESULT lock_ReleaseWriteLock(void *lock)
 	return S_OK;
 }
 
+static unsigned int class_setup_AddRef(struct class_setup *self)
+{
+	return ++self->references;
+}
+
 static HRESULT class_setup_QueryInterface(struct class_setup *self, const GUID *iid, void **object)
 {
 	if (!same_guid(iid, &IID_IUnknown) && !same_guid(iid, &IID_INetCfgClassSetup)) {
@@ -169,13 +175,8 @@ static HRESULT class_setup_QueryInterface(struct class_setup *self, const GUID *
 		return E_NOINTERFACE;
 	}
 	*object = self;
-	self->references++;
+	class_setup_AddRef(self);
 	return S_OK;
-}
-
-static unsigned int class_setup_AddRef(struct class_setup *self)
-{
-	return ++self->references;
 }
 
 static unsigned int class_setup_Release(struct class_setup *self)
@@ -315,7 +316,7 @@ static HRESULT class_setup_Install(struct class_setup *self, const WCHAR *infId,
 		return HRESULT_FILE_NOT_FOUND;
 	recorded = record_component(classGuid, id);
 	if (recorded < 0)
-		return (HRESULT)0x80070005; /* HRESULT_FROM_WIN32(ERROR_ACCESS_DENIED) */
+		return HRESULT_ACCESS_DENIED;
 	return recorded ? S_OK : NETCFG_S_REBOOT;
 }
 
