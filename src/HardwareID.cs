@@ -5,19 +5,24 @@ namespace Intel.Tools.DeviceManager
 {
 	/// <summary>
 	/// A parsed hardware ID. IDs made of VEN_ and DEV_ fields keep their parts, so their text
-	/// follows the SubsystemID, Revision and CcID parts; any other ID keeps its text as given.
+	/// follows the SubsystemID, Revision and CcID parts; any other ID, such as a PCI ID with no
+	/// DEV_ field (PCI\VEN_vvvv, PCI\VEN_vvvv&amp;CC_cccc, PCI\CC_cccc), keeps its text as given.
 	/// </summary>
 	public class HardwareID : IHardwareID
 	{
 		private const string PciEnumerator = "PCI";
 
 		/// <summary>
-		/// VEN_vvvv&amp;DEV_dddd, then &amp;SUBSYS_ssssssss with an optional &amp;REV_rr, or
+		/// VEN_vvvv&amp;DEV_dddd, then an optional &amp;SUBSYS_ssssssss, &amp;REV_rr or both, or
 		/// &amp;CC_cccc or &amp;CC_cccccc; all hex digits.
 		/// </summary>
 		private static readonly Regex PciFields = new Regex(
-			@"^VEN_(?<ven>[0-9A-F]{4})&DEV_(?<dev>[0-9A-F]{4})(&SUBSYS_(?<subsys>[0-9A-F]{8})(&REV_(?<rev>[0-9A-F]{2}))?|&CC_(?<cc>[0-9A-F]{4}([0-9A-F]{2})?))?$",
+			@"^VEN_(?<ven>[0-9A-F]{4})&DEV_(?<dev>[0-9A-F]{4})((&SUBSYS_(?<subsys>[0-9A-F]{8}))?(&REV_(?<rev>[0-9A-F]{2}))?|&CC_(?<cc>[0-9A-F]{4}([0-9A-F]{2})?))$",
 			RegexOptions.IgnoreCase);
+		/// <summary>
+		/// VEN_vvvv with an optional &amp;CC_cccc or &amp;CC_cccccc: a PCI ID with no device, kept as text.
+		/// </summary>
+		private static readonly Regex PciVendorFields = new Regex(@"^VEN_[0-9A-F]{4}(&CC_[0-9A-F]{4}([0-9A-F]{2})?)?$", RegexOptions.IgnoreCase);
 		private static readonly Regex GenericFields = new Regex(@"^VEN_(?<ven>[^&]+)&DEV_(?<dev>[^&]+)$", RegexOptions.IgnoreCase);
 
 		/// <summary>
@@ -40,14 +45,15 @@ namespace Intel.Tools.DeviceManager
 			string id = hardwareID.Trim();
 			int delimiter = id.IndexOf('\\');
 			string fields = id.Substring(delimiter + 1);
-			bool vendorFirst = fields.StartsWith("VEN_", StringComparison.OrdinalIgnoreCase);
+			bool pci = fields.StartsWith("VEN_", StringComparison.OrdinalIgnoreCase);
+			bool vendorFirst = pci && !PciVendorFields.IsMatch(fields);
 			Match match = null;
 
 			if (delimiter < 0)
 			{
 				// Fields without "PCI\" are PCI fields; anything else, such as *PNP0A03, is kept.
 				format = vendorFirst ? HardwareIDParseFormat.PCINoDelimiter : HardwareIDParseFormat.UnformattedUnenumerated;
-				Enumerator = vendorFirst ? PciEnumerator : null;
+				Enumerator = pci ? PciEnumerator : null;
 			}
 			else
 			{

@@ -8,8 +8,8 @@ namespace Intel.Tools.DeviceManager.Tests
 		private static readonly DeviceList Devices = new[]
 		{
 			new Device(
-				new[] { @"PCI\VEN_8086&DEV_100E&SUBSYS_001E8086&REV_02", @"PCI\VEN_8086&DEV_100E&SUBSYS_001E8086" },
-				new[] { @"PCI\VEN_8086&DEV_100E&CC_020000", @"PCI\VEN_8086&DEV_100E" })
+				new[] { @"PCI\VEN_8086&DEV_100E&SUBSYS_001E8086&REV_02", @"PCI\VEN_8086&DEV_100E&SUBSYS_001E8086", @"PCI\VEN_8086&DEV_100E&CC_020000", @"PCI\VEN_8086&DEV_100E&CC_0200" },
+				new[] { @"PCI\VEN_8086&DEV_100E&REV_02", @"PCI\VEN_8086&DEV_100E", @"PCI\VEN_8086&CC_020000", @"PCI\VEN_8086&CC_0200", @"PCI\VEN_8086", @"PCI\CC_020000", @"PCI\CC_0200" })
 		}.ToDeviceList();
 
 		[Fact]
@@ -30,6 +30,16 @@ namespace Intel.Tools.DeviceManager.Tests
 
 			Assert.True(line.Matches);
 			Assert.Single(line.CompatibleIDs);
+		}
+
+		[Theory]
+		[InlineData("02", true)]
+		[InlineData("01", false)]
+		public void AModelsLineNamingARevisionMatchesThatRevisionOnly(string revision, bool matches)
+		{
+			var line = new DDInstallInfo(new[] { "Desc", "E1000.ndi", @"PCI\VEN_8086&DEV_100E&REV_" + revision }, Devices);
+
+			Assert.Equal(matches, line.Matches);
 		}
 
 		[Fact]

@@ -6,11 +6,13 @@ namespace Intel.Tools.DeviceManager.Tests
 	{
 		[Theory]
 		[InlineData(@"PCI\VEN_8086&DEV_1234&SUBSYS_00018086&REV_02", HardwareIDParseFormat.PCI4Field, "PCI", "00018086", "02", null)]
+		[InlineData(@"PCI\VEN_8086&DEV_1234&REV_02", HardwareIDParseFormat.PCI4Field, "PCI", null, "02", null)]
 		[InlineData(@"PCI\VEN_8086&DEV_1234&SUBSYS_00018086", HardwareIDParseFormat.PCI3FieldSubsys, "PCI", "00018086", null, null)]
 		[InlineData(@"PCI\VEN_8086&DEV_1234&CC_020000", HardwareIDParseFormat.PCI3FieldCC, "PCI", null, null, "020000")]
 		[InlineData(@"PCI\VEN_8086&DEV_1234", HardwareIDParseFormat.PCI2Field, "PCI", null, null, null)]
 		[InlineData(@"VEN_8086&DEV_1234&SUBSYS_00018086", HardwareIDParseFormat.PCINoDelimiter, "PCI", "00018086", null, null)]
 		[InlineData(@"HDAUDIO\VEN_8086&DEV_2805", HardwareIDParseFormat.Generic, "HDAUDIO", null, null, null)]
+		[InlineData(@"PCI\VEN_8086", HardwareIDParseFormat.Unformatted, "PCI", null, null, null)]
 		[InlineData(@"USB\ROOT_HUB30", HardwareIDParseFormat.Unformatted, "USB", null, null, null)]
 		[InlineData(@"*PNP0A03", HardwareIDParseFormat.UnformattedUnenumerated, null, null, null, null)]
 		public void EachFormIsParsedIntoItsPartsAndRenderedBack(string text, HardwareIDParseFormat format, string enumerator, string subsystem, string revision, string cc)
