@@ -165,15 +165,15 @@ namespace Intel.Tools.DeviceManager
   internal interface INetCfgLock
   {
     int AcquireWriteLock(
-        [MarshalAs(UnmanagedType.I8), In] ulong cmsTimeout,
+        [MarshalAs(UnmanagedType.U4), In] uint cmsTimeout,
         [MarshalAs(UnmanagedType.LPWStr), In] string pszwClientDescription,
-        [MarshalAs(UnmanagedType.LPWStr), Out] string ppszwClientDescription
+        [MarshalAs(UnmanagedType.LPWStr)] out string ppszwClientDescription
         );
 
     int ReleaseWriteLock();
 
     int IsWriteLocked(
-        [MarshalAs(UnmanagedType.LPWStr), Out] string ppszwClientDescription
+        [MarshalAs(UnmanagedType.LPWStr)] out string ppszwClientDescription
         );
   }
 

@@ -44,11 +44,19 @@ namespace Intel.Tools.DeviceManager
         /// <summary>
         /// Creates a new DriverInstallationException.
         /// </summary>
-        protected DriverInstallationException(int error, SerializationInfo info, StreamingContext context)
+        protected DriverInstallationException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            // ErrorCode is taken from the error argument, not read from the serialized data.
-            ErrorCode = error;
+            ErrorCode = info.GetInt32("ErrorCode");
+        }
+
+        /// <summary>
+        /// Stores the error code with the exception's data.
+        /// </summary>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorCode", ErrorCode);
         }
 
         /// <summary>

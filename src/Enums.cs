@@ -2,9 +2,9 @@ using System;
 namespace Intel.Tools.DeviceManager {
 
 	/// <summary>
-	/// These values are single bits, so several can be set at once. Without [Flags], ToString on a
-	/// combined value prints a number instead of the names.
+	/// These values are single bits, so several can be set at once.
 	/// </summary>
+	[Flags]
 	internal enum ConfigFlags {
 		Disabled = 1,
 		Removed = 2,

@@ -18,7 +18,7 @@ namespace Intel.Tools.DeviceManager {
 		/// </summary>
 		[PreserveSig]
 		int GetName(
-			[Out, MarshalAs(UnmanagedType.LPWStr)] string ppszwInterfaceName);
+			[MarshalAs(UnmanagedType.LPWStr)] out string ppszwInterfaceName);
 
 		[PreserveSig]
 		int GetUpperComponent([MarshalAs(UnmanagedType.IUnknown)] out Object ppnccItem);

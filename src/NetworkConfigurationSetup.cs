@@ -112,7 +112,8 @@ namespace Intel.Tools.DeviceManager
             netCfg = CoCreateInstance();
 
             netCfgLock = (INetCfgLock)netCfg;
-            retValue = netCfgLock.AcquireWriteLock(15000, "NetCfg", null);
+            string lockHolder;
+            retValue = netCfgLock.AcquireWriteLock(15000, "NetCfg", out lockHolder);
             return netCfg;
         }
         

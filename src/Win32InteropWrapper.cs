@@ -162,10 +162,10 @@ namespace Intel.Tools.DeviceManager
 		/// <param name="ClassName">A reference to a buffer to receive the device setup class name. This is a friendly class name.</param>
 		/// <param name="ClassNameSize">A value containing the size of the ClassName string including the terminating \0</param>
 		/// <param name="RequiredSize">
-		///     A value for the required size of the ClassName string including the terminating \0.
+		///     Receives the required size of the ClassName string including the terminating \0.
 		/// </param>
 		/// <returns>This convenience function passes the arguments to the library's low-level implementation of the Win32 device setup API function, and returns the result.</returns>
-		public static bool SetupDiGetINFClass(string InfName, ref Guid ClassGuid, StringBuilder ClassName, int ClassNameSize, int RequiredSize)
+		public static bool SetupDiGetINFClass(string InfName, ref Guid ClassGuid, StringBuilder ClassName, int ClassNameSize, out int RequiredSize)
 		{
 			// The INF path is checked on disk first, so a missing file surfaces as
 			// FileNotFoundException rather than a false return.
@@ -178,7 +178,7 @@ namespace Intel.Tools.DeviceManager
 			// NullReferenceException here rather than an argument exception.
 			if (ClassName.Capacity == 0 || ClassName.Capacity > 32)
 			{
-				throw new ArgumentOutOfRangeException($"Invalid string capacity for argument {nameof(ClassName)}.");
+				throw new ArgumentOutOfRangeException(nameof(ClassName), $"Invalid string capacity for argument {nameof(ClassName)}.");
 			}
 
 			// ClassNameSize is capped at 32 but not checked against ClassName.Capacity or for zero
@@ -188,9 +188,7 @@ namespace Intel.Tools.DeviceManager
 				throw new ArgumentOutOfRangeException(nameof(ClassNameSize), $"Invalid string capacity for argument {nameof(ClassNameSize)}.");
 			}
 
-			// RequiredSize is passed by value, so the size the native call reports is not returned
-			// to the caller.
-			return Win32Interop.SetupDiGetINFClass(InfName, ref ClassGuid, ClassName, ClassNameSize, RequiredSize);
+			return Win32Interop.SetupDiGetINFClass(InfName, ref ClassGuid, ClassName, ClassNameSize, out RequiredSize);
 		}
 
 		/// <summary>

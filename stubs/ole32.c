@@ -7,7 +7,7 @@
  * (put there by SetupCopyOEMInf), read with the setupapi stand-in, in the models sections that
  * apply to this machine: undecorated, or decorated with this machine's architecture. It records
  * the component in <store>/components/<class GUID>; reinstalling a recorded component answers
- * NETCFG_S_REBOOT.
+ * NETCFG_S_REBOOT. The write lock is one for the process.
  */
 #include <dirent.h>
 #include <stddef.h>
@@ -36,6 +36,7 @@ typedef struct {
 } GUID;
 
 #define S_OK 0
+#define S_FALSE 1
 #define NETCFG_S_REBOOT 0x0004A020
 #define E_NOTIMPL ((HRESULT)0x80004001)
 #define E_NOINTERFACE ((HRESULT)0x80004002)
@@ -74,6 +75,10 @@ struct class_setup {
 	GUID class_guid;
 };
 
+/* The write lock is one for the process: the object that holds it and the description it gave. */
+static struct netcfg *write_lock_holder;
+static WCHAR *write_lock_description;
+
 static HRESULT not_implemented(void)
 {
 	return E_NOTIMPL;
@@ -98,8 +103,11 @@ static unsigned int netcfg_Release(struct netcfg *self)
 {
 	int references = --self->references;
 
-	if (references == 0)
+	if (references == 0) {
+		if (write_lock_holder == self)
+			write_lock_holder = NULL;
 		free(self);
+	}
 	return references;
 }
 
@@ -151,15 +159,43 @@ static unsigned int lock_Release(void *lock)
 	return netcfg_Release(lock_owner(lock));
 }
 
+/* A copy of a UTF-16 string in memory that the caller frees, as CoTaskMemFree does under Mono. */
+static WCHAR *copy_wide(const WCHAR *text)
+{
+	size_t size = sizeof *text;
+	WCHAR *copy;
+
+	while (text[size / sizeof *text - 1])
+		size += sizeof *text;
+	copy = malloc(size);
+	memcpy(copy, text, size);
+	return copy;
+}
+
+/* Answers at once: S_FALSE with the holder's description while another object holds the lock. */
 static HRESULT lock_AcquireWriteLock(void *lock, uint32_t timeout, const WCHAR *clientDescription, WCHAR **holder)
 {
-	lock_owner(lock)->locked = 1;
+	struct netcfg *self = lock_owner(lock);
+
+	if (write_lock_holder && write_lock_holder != self) {
+		*holder = copy_wide(write_lock_description);
+		return S_FALSE;
+	}
+	*holder = NULL;
+	free(write_lock_description);
+	write_lock_description = copy_wide(clientDescription);
+	write_lock_holder = self;
+	self->locked = 1;
 	return S_OK;
 }
 
 static HRESULT lock_ReleaseWriteLock(void *lock)
 {
-	lock_owner(lock)->locked = 0;
+	struct netcfg *self = lock_owner(lock);
+
+	if (write_lock_holder == self)
+		write_lock_holder = NULL;
+	self->locked = 0;
 	return S_OK;
 }
 

@@ -45,6 +45,27 @@ namespace Intel.Tools.DeviceManager.Tests
 		}
 
 		[Fact]
+		public void InstallWhileAnotherClientHoldsTheWriteLockFails()
+		{
+			string inf = WriteInf("filter.inf", FilterInf);
+			object other;
+			string holder;
+			Assert.Equal(0, Win32Interop.CoCreateInstance(ref COMGuids.CLSID_CNetCfg, null, 1u, ref COMGuids.IID_INetCfg, out other));
+			((INetCfgLock)other).AcquireWriteLock(15000, "Other client", out holder);
+			try
+			{
+				var ex = Assert.Throws<Exception>(() => new NetworkConfigurationSetup(inf).Install());
+
+				Assert.Equal(unchecked((int)0x8004A024), Assert.IsType<DriverInstallationException>(ex.InnerException).ErrorCode);
+				Assert.False(File.Exists(StorePath("components", NetServiceGuid)));
+			}
+			finally
+			{
+				((INetCfgLock)other).ReleaseWriteLock();
+			}
+		}
+
+		[Fact]
 		public void AMissingInfRaisesFileNotFound()
 		{
 			var ex = Assert.Throws<Exception>(() => new NetworkConfigurationSetup(Path.Combine(Folder, "missing.inf")).Install());
