@@ -65,7 +65,7 @@ typedef void *method;
 struct netcfg {
 	const method *netcfg_vtable;
 	const method *lock_vtable;
-	int references, initialized, locked;
+	int references, initialized;
 };
 
 struct class_setup {
@@ -141,7 +141,7 @@ static HRESULT netcfg_Apply(struct netcfg *self)
 {
 	if (!self->initialized)
 		return NETCFG_E_NOT_INITIALIZED;
-	return self->locked ? S_OK : NETCFG_E_NO_WRITE_LOCK;
+	return write_lock_holder == self ? S_OK : NETCFG_E_NO_WRITE_LOCK;
 }
 
 static HRESULT lock_QueryInterface(void *lock, const GUID *iid, void **object)
@@ -162,13 +162,13 @@ static unsigned int lock_Release(void *lock)
 /* A copy of a UTF-16 string in memory that the caller frees, as CoTaskMemFree does under Mono. */
 static WCHAR *copy_wide(const WCHAR *text)
 {
-	size_t size = sizeof *text;
+	size_t length = 0;
 	WCHAR *copy;
 
-	while (text[size / sizeof *text - 1])
-		size += sizeof *text;
-	copy = malloc(size);
-	memcpy(copy, text, size);
+	while (text[length])
+		length++;
+	copy = malloc((length + 1) * sizeof *copy);
+	memcpy(copy, text, (length + 1) * sizeof *copy);
 	return copy;
 }
 
@@ -185,7 +185,6 @@ static HRESULT lock_AcquireWriteLock(void *lock, uint32_t timeout, const WCHAR *
 	free(write_lock_description);
 	write_lock_description = copy_wide(clientDescription);
 	write_lock_holder = self;
-	self->locked = 1;
 	return S_OK;
 }
 
@@ -195,7 +194,6 @@ static HRESULT lock_ReleaseWriteLock(void *lock)
 
 	if (write_lock_holder == self)
 		write_lock_holder = NULL;
-	self->locked = 0;
 	return S_OK;
 }
 
@@ -331,7 +329,7 @@ static HRESULT class_setup_Install(struct class_setup *self, const WCHAR *infId,
 		*component = NULL;
 	if (!self->owner->initialized)
 		return NETCFG_E_NOT_INITIALIZED;
-	if (!self->owner->locked)
+	if (write_lock_holder != self->owner)
 		return NETCFG_E_NO_WRITE_LOCK;
 	if (!infId || !oboToken || oboToken->Type < OBO_USER || oboToken->Type > OBO_SOFTWARE)
 		return E_INVALIDARG;
